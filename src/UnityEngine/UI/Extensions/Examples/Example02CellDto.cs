@@ -1,0 +1,10 @@
+namespace UnityEngine.UI.Extensions.Examples
+{
+/// <summary>
+/// Text shown by one cell; the example scene fills it in.
+/// </summary>
+public class Example02CellDto
+{
+    public string Message;
+}
+}
