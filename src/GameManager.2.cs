@@ -866,9 +866,9 @@ public class GameManager : MonoBehaviour
         while (levelCoins > 0)
         {
             levelCoins--;
+            EconomyManager.instance.AddCoins(1);
             characterCoinsText.text = "+" + levelCoins;
             yield return new WaitForSeconds(2f / capturedCoins);
-            EconomyManager.instance.AddCoins(1);
         }
 
         characterCoinsText.gameObject.GetComponent<Animator>().SetTrigger("CoinAmountEnd");

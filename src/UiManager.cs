@@ -20,7 +20,7 @@ public class UiManager : MonoBehaviour {
         // A missing key shows 0.
         highScoreText.text = PlayerPrefs.GetInt("HighScore").ToString();
 
-        levelText.text = PlayerPrefs.GetInt("Level").ToString();
+        levelText.text = PlayerPrefs.GetInt("level", 1).ToString();
     }
 	
 	// Update is called once per frame
