@@ -294,6 +294,7 @@ public static class Scenes
     static void Game1()
     {
         var economy = Make<EconomyManager>("EconomyManager");
+        var store = Store();
         var gm = Make<gameManager>("GameManager");
         gm.economyManager = economy;
 
@@ -350,7 +351,6 @@ public static class Scenes
         gm.tapiaho.fillAmount = 0;
         gm.tapiahiAnimator = gm.tapiaho.gameObject.AddComponent<Animator>();
 
-        var store = Store();
         store.OnClose.AddListener(gm.OnStoreClosed);
         gm.store = store.gameObject;
         gm.cmstore = Make("CM Store").Hidden();

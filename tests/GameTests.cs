@@ -56,10 +56,11 @@ public class GameTests : SceneTest
         Assert.False(gm.tutorial.activeSelf);
     }
 
+    // The road grows 1/30 a frame, so these land 5/30, 8/30 and 10/30 from the centre, each just under its tier's bound.
     [Theory]
-    [InlineData(0.15f, 3)]
-    [InlineData(0.25f, 2)]
-    [InlineData(-0.45f, 1)]
+    [InlineData(0.1667f, 3)]
+    [InlineData(0.2667f, 2)]
+    [InlineData(-0.3333f, 1)]
     public void LandingScoresByDistanceToTheCentre(float offset, int times)
     {
         var gm = Start(3);
@@ -140,7 +141,7 @@ public class GameTests : SceneTest
     {
         var gm = Start(1);
         for (int i = 0; i < 5; i++) Cross(0, i < 4 ? 2.5f : 0);
-        while (!gm.LevelCompleteui.activeSelf) Run(Frame);
+        RunUntil(() => gm.LevelCompleteui.activeSelf);
         Assert.Equal(0, gm.totalPillars);
         Assert.Equal("EndPillar", gm.currentPillar.transform.parent.tag);
         Assert.Equal(2, PlayerPrefs.GetInt("level"));

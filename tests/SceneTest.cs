@@ -29,6 +29,11 @@ public abstract class SceneTest
         for (int i = 0; i < System.Math.Round(seconds / Frame); i++) Host.Frame(Frame);
     }
 
+    protected static void RunUntil(System.Func<bool> done, float limit = 5)
+    {
+        for (float t = 0; t < limit && !done(); t += Frame) Host.Frame(Frame);
+    }
+
     protected static void Hold(float seconds)
     {
         Host.Press();
