@@ -57,7 +57,8 @@ public static class Program
                 var scripts = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().Where(m => m.GetType().GetMethod(words[1], Type.EmptyTypes) != null).ToList();
                 if (n >= scripts.Count) throw new ArgumentException("no active script has " + words[1] + (n > 0 ? " #" + n : ""));
                 scripts[n].GetType().GetMethod(words[1], Type.EmptyTypes).Invoke(scripts[n], null);
-                Run(Frame);
+                // A second frame lets a scene that the press loads run its Start.
+                Run(2 * Frame);
                 break;
             case "key":
                 Host.Key(Enum.Parse<KeyCode>(words[1], true));

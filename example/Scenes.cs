@@ -20,8 +20,8 @@ public static class Scenes
         Host.Register("Menu", Menu);
         Host.Register("Game", Game);
         Host.Register("Game1", Game1);
-        Host.Register("Example01", Example01);
-        Host.Register("Example02", Example02);
+        Host.Register("Example01", ScrollExample<Example01ScrollView, Example01ScrollViewCell, Example01Scene>);
+        Host.Register("Example02", ScrollExample<Example02ScrollView, Example02ScrollViewCell, Example02Scene>);
         Host.Register("Cooldown", Cooldown);
         Host.Register("Outline", Outline);
     }
@@ -356,31 +356,18 @@ public static class Scenes
         gm.cmstore = Make("CM Store").Hidden();
     }
 
-    static void Example01()
+    // An example scene: its script, the scroll view with a ScrollPositionController, and the cell prefab.
+    static void ScrollExample<TView, TCell, TScene>() where TView : MonoBehaviour where TCell : MonoBehaviour where TScene : MonoBehaviour
     {
-        var view = Make<Example01ScrollView>("ScrollView");
-        var controller = view.gameObject.AddComponent<ScrollPositionController>();
-        Set(view, "scrollPositionController", controller);
-        view.cellContainer = Make("Cells", view.transform).transform;
-        var cell = Make("Cell", null, typeof(RectTransform)).AddComponent<Example01ScrollViewCell>();
+        var view = Make<TView>("ScrollView");
+        Set(view, "scrollPositionController", view.gameObject.AddComponent<ScrollPositionController>());
+        Set(view, "cellContainer", Make("Cells", view.transform).transform);
+        var cell = Make("Cell", null, typeof(RectTransform)).AddComponent<TCell>();
         Set(cell, "animator", cell.gameObject.AddComponent<Animator>());
         Set(cell, "message", Label("Message", cell.transform, ""));
-        view.cellBase = Host.Prefab(cell.gameObject);
-        Set(Make<Example01Scene>("Example01Scene"), "scrollView", view);
-    }
-
-    static void Example02()
-    {
-        var view = Make<Example02ScrollView>("ScrollView");
-        var controller = view.gameObject.AddComponent<ScrollPositionController>();
-        Set(view, "scrollPositionController", controller);
-        view.cellContainer = Make("Cells", view.transform).transform;
-        var cell = Make("Cell", null, typeof(RectTransform)).AddComponent<Example02ScrollViewCell>();
-        Set(cell, "animator", cell.gameObject.AddComponent<Animator>());
-        Set(cell, "image", cell.gameObject.AddComponent<Image>());
-        Set(cell, "message", Label("Message", cell.transform, ""));
-        view.cellBase = Host.Prefab(cell.gameObject);
-        Set(Make<Example02Scene>("Example02Scene"), "scrollView", view);
+        if (cell is Example02ScrollViewCell) Set(cell, "image", cell.gameObject.AddComponent<Image>());
+        Set(view, "cellBase", Host.Prefab(cell.gameObject));
+        Set(Make<TScene>(typeof(TScene).Name), "scrollView", view);
     }
 
     static void Cooldown()

@@ -239,9 +239,9 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static void Log(object message) => Host.log.WriteLine(message);
-        public static void LogError(object message) => Host.log.WriteLine("ERROR: " + message);
-        public static void LogException(Exception e) => Host.log.WriteLine("EXCEPTION: " + e);
+        public static void Log(object message) => Host.Log.WriteLine(message);
+        public static void LogError(object message) => Host.Log.WriteLine("ERROR: " + message);
+        public static void LogException(Exception e) => Host.Log.WriteLine("EXCEPTION: " + e);
         public static void DrawRay(Vector3 start, Vector3 dir, Color color = default, float duration = 0, bool depthTest = true) { }
     }
 
@@ -255,7 +255,7 @@ namespace UnityEngine
     {
         public static int targetFrameRate = -1;
         public static string productName = "Game";
-        public static void Quit() => Host.quit = true;
+        public static void Quit() => Host.Quit = true;
     }
 
     public static class QualitySettings
@@ -278,15 +278,13 @@ namespace UnityEngine
         internal static List<Action> later = new List<Action>();
         static Dictionary<string, Action> builders = new Dictionary<string, Action>();
         static bool building;
-        internal static string scene = "", pending;
-        internal static bool quit;
-        internal static TextWriter log = Console.Error;
+        internal static string pending;
         static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
-        public static bool Quit => quit;
-        public static string Scene => scene;
+        public static bool Quit { get; internal set; }
+        public static string Scene { get; private set; } = "";
         public static IEnumerable<GameObject> Objects => objects.ToList();
-        public static TextWriter Log { get => log; set => log = value; }
+        public static TextWriter Log { get; set; } = Console.Error;
 
         public static void Register(string name, Action build) => builders[name] = build;
 
@@ -294,7 +292,7 @@ namespace UnityEngine
         {
             foreach (var g in objects) { g.destroyed = true; g.components.ForEach(c => c.destroyed = true); }
             objects.Clear(); doomed.Clear(); builders.Clear();
-            pending = null; scene = ""; quit = false; building = false;
+            pending = null; Scene = ""; Quit = false; building = false;
             Time.now = Time.fixedNow = 0; Time.frameCount = 0; Time.deltaTime = 0;
             Input.down = Input.held = Input.up = false; Input.keys.Clear();
             PlayerPrefs.values.Clear();
@@ -307,6 +305,8 @@ namespace UnityEngine
             Facebook.Unity.FB.IsInitialized = Facebook.Unity.FB.Activated = false;
             Facebook.Unity.FB.Events.Clear();
             AndroidJavaObject.calls.Clear();
+            MoreMountains.NiceVibrations.MMVibrationManager.lastHaptic = default;
+            Handheld.vibrations = 0;
         }
 
         /// <summary>Destroys every object not kept by DontDestroyOnLoad, builds the named scene, then wakes it.</summary>
@@ -314,7 +314,7 @@ namespace UnityEngine
         {
             pending = null;
             foreach (var go in objects.Where(g => !g.transform.root.gameObject.persistent && g.transform.parent is null).ToList()) Kill(go);
-            scene = name;
+            Scene = name;
             var before = new HashSet<GameObject>(objects);
             building = true;
             try { builders[name](); } finally { building = false; }
@@ -526,6 +526,6 @@ namespace UnityEngine.SceneManagement
     {
         /// <summary>Loads at the end of the frame.</summary>
         public static void LoadScene(string name) => Host.pending = name;
-        public static Scene GetActiveScene() => new Scene { name = Host.scene };
+        public static Scene GetActiveScene() => new Scene { name = Host.Scene };
     }
 }
