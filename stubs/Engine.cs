@@ -106,7 +106,6 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
-        public Component GetComponent(Type t) => components.FirstOrDefault(t.IsInstanceOfType);
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
         public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
@@ -127,7 +126,6 @@ namespace UnityEngine
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public bool CompareTag(string t) => gameObject.tag == t;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public Component GetComponent(Type t) => gameObject.GetComponent(t);
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
@@ -147,7 +145,6 @@ namespace UnityEngine
                 if (this is MonoBehaviour m && m.awoken && gameObject.activeInHierarchy) Host.Call(m, value ? "OnEnable" : "OnDisable");
             }
         }
-        public bool isActiveAndEnabled => enabled && gameObject.activeInHierarchy;
     }
 
     public class Coroutine
@@ -176,8 +173,6 @@ namespace UnityEngine
             return c;
         }
 
-        public void StopAllCoroutines() => routines.Clear();
-
         public void Invoke(string method, float delay) => StartCoroutine(Delayed(method, delay));
 
         IEnumerator Delayed(string method, float delay)
@@ -205,7 +200,7 @@ namespace UnityEngine
         internal static double now, fixedNow;
     }
 
-    public enum KeyCode { None, Escape, G, Space, Return }
+    public enum KeyCode { None, Escape, G }
 
     public static class Input
     {

@@ -18,7 +18,6 @@ namespace UnityEngine
     {
         public float x, y, z;
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public Vector3(float x, float y) : this(x, y, 0) { }
         public float this[int i]
         {
             get => i == 0 ? x : i == 1 ? y : z;
@@ -38,7 +37,6 @@ namespace UnityEngine
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
         public static Vector3 MoveTowards(Vector3 a, Vector3 b, float d) { var v = b - a; float m = v.magnitude; return m <= d || m == 0 ? b : a + v / m * d; }
         public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
-        public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
@@ -127,9 +125,6 @@ namespace UnityEngine
         public const float Infinity = float.PositiveInfinity;
         public const float Rad2Deg = 57.29578f;
         public static float Max(float a, float b) => Math.Max(a, b);
-        public static float Min(float a, float b) => Math.Min(a, b);
-        public static float Abs(float a) => Math.Abs(a);
-        public static float Clamp(float v, float min, float max) => Math.Clamp(v, min, max);
         public static float Clamp01(float v) => Math.Clamp(v, 0f, 1f);
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
         public static float MoveTowards(float a, float b, float d) => Math.Abs(b - a) <= d ? b : a + Math.Sign(b - a) * d;
@@ -149,6 +144,5 @@ namespace UnityEngine
         internal static System.Random rng = new System.Random();
         /// <summary>The upper bound is left out.</summary>
         public static int Range(int min, int max) => max > min ? rng.Next(min, max) : min;
-        public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
     }
 }

@@ -1,11 +1,10 @@
 // Stand-in for Unity's Transform and RectTransform: a parent chain of local position, rotation and scale.
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform _parent;
         internal List<Transform> children = new List<Transform>();
@@ -17,7 +16,6 @@ namespace UnityEngine
         public Transform root => _parent is null ? this : _parent.root;
         public int childCount => children.Count;
         public Transform GetChild(int i) => children[i];
-        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         public void SetParent(Transform p, bool worldPositionStays = true)
         {
