@@ -247,7 +247,7 @@ public static class Scenes
         gm.PauseUi = Make("Pause", canvas).Hidden();
         gm.Gameoverui = Make("GameOver", canvas).Hidden();
         Label("GameOverTitle", gm.Gameoverui.transform, "GAME OVER");
-        Make("retry", gm.Gameoverui.transform);
+        Label("retry", gm.Gameoverui.transform, "RETRY");
         gm.LevelCompleteui = Make("LevelComplete", canvas).Hidden();
         Label("LevelCompleteTitle", gm.LevelCompleteui.transform, "LEVEL\nCOMPLETE");
         gm.levelCompleteCoins = Label("LevelCompleteCoins", gm.LevelCompleteui.transform, "0");
@@ -257,9 +257,13 @@ public static class Scenes
         gm.characterCoinsText.gameObject.AddComponent<Animator>();
         gm.character = Make<CharacterManager>("Character");
         Make("Holder", gm.character.transform);
-        var character = Make("Cashier");
-        Make<Animator>("Rig", character.transform);
-        gm.character.characters = new List<GameObject> { Host.Prefab(character) };
+        gm.character.characters = new List<GameObject>();
+        foreach (var name in new[] { "Cashier", "Banker" })
+        {
+            var character = Make(name);
+            Make<Animator>("Rig", character.transform);
+            gm.character.characters.Add(Host.Prefab(character));
+        }
 
         var colors = Make<ColorManager>("ColorManager");
         colors.MainCamera = camera;

@@ -200,5 +200,14 @@ public class GameTests : SceneTest
 
         Cross(0);
         Assert.Equal(HapticTypes.LightImpact, MMVibrationManager.lastHaptic);
+
+        // Each character can be picked: over 20 loads both show up.
+        var picked = new System.Collections.Generic.HashSet<string>();
+        for (int i = 0; i < 20; i++)
+        {
+            Load("Game");
+            picked.Add(Gm.character.charInstance.name);
+        }
+        Assert.Equal(gm.character.characters.Count, picked.Count);
     }
 }
