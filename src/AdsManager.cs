@@ -43,8 +43,8 @@ public class AdsManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Handlers are added on every enable and never removed, so disabling and re-enabling this
-	/// object subscribes each one again.
+	/// Handlers are added on every enable and removed on disable, so a disabled or removed copy
+	/// no longer receives ironSource events.
 	/// </summary>
 	void OnEnable()
 	{
@@ -63,6 +63,26 @@ public class AdsManager : MonoBehaviour
 		IronSourceEvents.onInterstitialAdOpenedEvent += InterstitialAdOpenedEvent;
 		IronSourceEvents.onInterstitialAdClosedEvent += InterstitialAdClosedEvent;
 		IronSourceEvents.onInterstitialAdReadyEvent += InterstitialAdReadyEvent;
+
+	}
+
+	void OnDisable()
+	{
+		IronSourceEvents.onRewardedVideoAdOpenedEvent -= RewardedVideoAdOpenedEvent;
+		IronSourceEvents.onRewardedVideoAdClosedEvent -= RewardedVideoAdClosedEvent;
+		IronSourceEvents.onRewardedVideoAvailabilityChangedEvent -= RewardedVideoAvailabilityChangedEvent;
+		IronSourceEvents.onRewardedVideoAdStartedEvent -= RewardedVideoAdStartedEvent;
+		IronSourceEvents.onRewardedVideoAdEndedEvent -= RewardedVideoAdEndedEvent;
+		IronSourceEvents.onRewardedVideoAdRewardedEvent -= RewardedVideoAdRewardedEvent;
+		IronSourceEvents.onRewardedVideoAdShowFailedEvent -= RewardedVideoAdShowFailedEvent;
+
+		IronSourceEvents.onInterstitialAdLoadFailedEvent -= InterstitialAdLoadFailedEvent;
+		IronSourceEvents.onInterstitialAdShowSucceededEvent -= InterstitialAdShowSucceededEvent;
+		IronSourceEvents.onInterstitialAdShowFailedEvent -= InterstitialAdShowFailedEvent;
+		IronSourceEvents.onInterstitialAdClickedEvent -= InterstitialAdClickedEvent;
+		IronSourceEvents.onInterstitialAdOpenedEvent -= InterstitialAdOpenedEvent;
+		IronSourceEvents.onInterstitialAdClosedEvent -= InterstitialAdClosedEvent;
+		IronSourceEvents.onInterstitialAdReadyEvent -= InterstitialAdReadyEvent;
 
 	}
 
@@ -108,6 +128,8 @@ public class AdsManager : MonoBehaviour
 	}
 	void InterstitialAdLoadFailedEvent(IronSourceError error)
 	{
+		// A failed load lets the next ShowInterstitial request a new one.
+		calledToLoaded = false;
 	}
 
 	void InterstitialAdShowSucceededEvent()

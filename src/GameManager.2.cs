@@ -353,6 +353,7 @@ public class GameManager : MonoBehaviour
             if (Input.GetMouseButtonUp(0) && currentRoad != null || length >= 10)
             {
                 roadSpeed = originalRoadspeed;
+                length = 0;
                 roadAudio.Stop();
                 lastPillar = currentPillar;
                 MoveCar = true;

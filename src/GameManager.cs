@@ -256,9 +256,9 @@ public class gameManager : MonoBehaviour
         playerAnimator.SetFloat("Speed", currentPlayer.GetComponent<Rigidbody>().velocity.magnitude);
 
         prevHighet = currentHeight;
-        // On the first turn prevTurnHighestPoint is 0, so this divides by zero and gives infinity
-        // or NaN.
-        bar.fillAmount = (float) currentHeight / prevTurnHighestPoint;
+        // On the first turn prevTurnHighestPoint is 0, so it divides by at least 1: the bar fills
+        // once the player rises.
+        bar.fillAmount = (float) currentHeight / Math.Max(prevTurnHighestPoint, 1);
         barIndicator.anchorMin = new Vector2(barIndicator.anchorMin.x,  bar.fillAmount);
         barIndicator.anchorMax = new Vector2(barIndicator.anchorMax.x,bar.fillAmount);
         barIndicator.anchoredPosition = new Vector2(barIndicator.anchoredPosition.x, 0);
@@ -414,7 +414,7 @@ public class gameManager : MonoBehaviour
         jumpingP2.SetTrigger("Jump");
         jumpingP2.SetBool("inAir", true);
         isLooped = false;
-        var specialAnim = (currentPlayer == player1) ? player1Animator : player2Animator;
+        var specialAnim = (nextPlayer == player1) ? player1Animator : player2Animator;
         tapiahiAnimator.SetBool("SpecialMode", false);
         specialAnim.SetBool("Special", false);
         string trigger = currentPlayer == player1 ? "SpecialP1Jump" : "SpecialP2Jump" ;

@@ -39,15 +39,14 @@ public class RoadObjectScript : MonoBehaviour {
                     GameManager._gameManager.hit = false;
                 }
             }
-            // When the ray hits nothing, hit keeps its previous value. A miss needs nextpos to be
-            // set.
-            if(GameManager._gameManager.hit==false)
-            {
-                FindObjectOfType<GameManager>().RoadCompletToReach = false;
-                GameManager._gameManager.nextposition = new Vector3(GameManager._gameManager.nextpos.transform.position.x, 2.5146f,
-                    GameManager._gameManager.nextpos.transform.position.z);
-            }
-            
+        }
+        // When the ray hits nothing, hit keeps its previous value. A miss needs nextpos to be
+        // set.
+        if(GameManager._gameManager.hit==false)
+        {
+            FindObjectOfType<GameManager>().RoadCompletToReach = false;
+            GameManager._gameManager.nextposition = new Vector3(GameManager._gameManager.nextpos.transform.position.x, 2.5146f,
+                GameManager._gameManager.nextpos.transform.position.z);
         }
 
     }

@@ -79,6 +79,7 @@ using UnityEngine.Events;
             if(!deactivated)
             {
                 Deactivate();
+                return;
             }
 
             // The coin count is pushed to the label every frame while the store is active.
@@ -96,8 +97,8 @@ using UnityEngine.Events;
         {
         foreach (StoreItem item in StoreItems )
         {
-                // render with correct status
-                item.el.Render(item.price, item.Model, item.products,item.bought, item.used, item.price <= coins);
+                // render with correct status; before Start has populated the items there is nothing to render
+                if (item.el) item.el.Render(item.price, item.Model, item.products,item.bought, item.used, item.price <= coins);
             }
         }
 

@@ -1,5 +1,5 @@
-// Stand-in for the ironSource ads SDK: no network; a loaded interstitial is ready at once, and a rewarded video
-// is available only when a test's own call makes it so.
+// Stand-in for the ironSource ads SDK: no network; a loaded interstitial is ready at once (unless a test's own call
+// fails the load), and a rewarded video is available only when a test's own call makes it so.
 using System;
 using System.Collections.Generic;
 
@@ -43,6 +43,7 @@ public static class IronSourceEvents
         onInterstitialAdShowSucceededEvent = onInterstitialAdClickedEvent = onInterstitialAdOpenedEvent = onInterstitialAdClosedEvent = onInterstitialAdReadyEvent = null;
     }
 
+    internal static void InterstitialLoadFailed() => onInterstitialAdLoadFailedEvent?.Invoke(new IronSourceError("interstitial load failed"));
     internal static void InterstitialReady() => onInterstitialAdReadyEvent?.Invoke();
     internal static void InterstitialShown() { onInterstitialAdOpenedEvent?.Invoke(); onInterstitialAdShowSucceededEvent?.Invoke(); onInterstitialAdClosedEvent?.Invoke(); }
     internal static void InterstitialFailed() => onInterstitialAdShowFailedEvent?.Invoke(new IronSourceError("no interstitial ready"));
@@ -66,8 +67,8 @@ public class IronSource
 
     public string appKey;
     public bool trackNetworkState, bannerLoaded, paused;
-    /// <summary>For a test's own call only: the rewarded video's next show fails.</summary>
-    public bool failNextVideo;
+    /// <summary>For a test's own call only: the rewarded video's next show fails, or the next interstitial load.</summary>
+    public bool failNextVideo, failNextLoad;
     public List<string> calls = new List<string>();
     bool interstitialReady, videoAvailable;
 
@@ -80,6 +81,7 @@ public class IronSource
     public void loadInterstitial()
     {
         calls.Add("loadInterstitial");
+        if (failNextLoad) { failNextLoad = false; IronSourceEvents.InterstitialLoadFailed(); return; }
         interstitialReady = true;
         IronSourceEvents.InterstitialReady();
     }

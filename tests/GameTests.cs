@@ -105,12 +105,15 @@ public class GameTests : SceneTest
         Assert.Equal(HapticTypes.Warning, MMVibrationManager.lastHaptic);
     }
 
-    [Fact]
-    public void ReviveReturnsTheCarAndRetryIsOfferedOnce()
+    // 10 past the centre holds past the road's full length, which releases it on its own.
+    [Theory]
+    [InlineData(1.2f)]
+    [InlineData(10f)]
+    public void ReviveReturnsTheCarAndRetryIsOfferedOnce(float overshoot)
     {
         var gm = Start(1);
         Cross(0);
-        Cross(1.2f);
+        Cross(overshoot);
         Assert.True(gm.Gameoverui.activeSelf);
 
         gm.RetryGame();

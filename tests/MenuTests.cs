@@ -54,10 +54,13 @@ public class MenuTests : SceneTest
     public void StoreBuysUsesAndSaves()
     {
         PlayerPrefs.SetInt("coins", 300);
+        var log = new StringWriter();
+        Host.Log = log;
         Load("Menu");
         Assert.False(Named("Store").activeSelf);
         var items = OpenStore();
         Assert.Equal(300, Find<ScrollStore>().coins);
+        Assert.DoesNotContain("EXCEPTION", log.ToString());
 
         items[0].OnBuyClicked();
         Assert.Equal(200, EconomyManager.instance.coins);
@@ -155,6 +158,11 @@ public class MenuTests : SceneTest
         Assert.Single(Object.FindObjectsOfType<AdsManager>());
         Assert.Single(Object.FindObjectsOfType<FPSManager>());
         Assert.Equal(14, EconomyManager.instance.coins);
+
+        var results = new System.Collections.Generic.List<bool>();
+        IronSource.Agent.SetRewardedVideoAvailable(true);
+        AdsManager.instance.ShowRewarded(results.Add);
+        Assert.Equal(new[] { true }, results);
     }
 
     [Fact]
@@ -166,6 +174,10 @@ public class MenuTests : SceneTest
         Assert.True(IronSource.Agent.bannerLoaded);
 
         Assert.True(ads.ShowInterstitial());
+        Assert.False(ads.ShowInterstitial());
+        Assert.True(ads.ShowInterstitial());
+        IronSource.Agent.failNextLoad = true;
+        Assert.False(ads.ShowInterstitial());
         Assert.False(ads.ShowInterstitial());
         Assert.True(ads.ShowInterstitial());
 
