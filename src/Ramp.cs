@@ -10,10 +10,10 @@ public class Ramp : MonoBehaviour
  public void Rotate(string side)
     {
         // Any value other than "right", including null, tilts the ramp to -26.5 degrees on z.
-        double side_ = side == "right" ? 26.5 : -26.5;
+        double angle = side == "right" ? 26.5 : -26.5;
         // RotationComplete must stay public and keep this exact name, since iTween calls it by
         // string on this GameObject.
-        iTween.RotateTo(gameObject, iTween.Hash("z", side_, "time", rotationTime, "easetype", "easeOutBack", "oncomplete", "RotationComplete", "oncompletetarget", gameObject) );
+        iTween.RotateTo(gameObject, iTween.Hash("z", angle, "time", rotationTime, "easetype", "easeOutBack", "oncomplete", "RotationComplete", "oncompletetarget", gameObject) );
     }
 
     public void RotationComplete() {
