@@ -96,7 +96,6 @@ public class AdsManager : MonoBehaviour
 	}
 	void RewardedVideoAvailabilityChangedEvent(bool available)
 	{
-		bool rewardedVideoAvailability = available;
 	}
 	void RewardedVideoAdStartedEvent()
 	{

@@ -216,7 +216,7 @@ public class GameManager : MonoBehaviour
         spawnCounter++;
         HUDLevel.text = level.ToString();
         prevDirection = true;
-        nextPillarPosition = GetNextPos(currentPillar.transform.position); ;
+        nextPillarPosition = GetNextPos(currentPillar.transform.position);
         m_audioSource = GetComponent<AudioSource>();
 
         CurrentTargetGroup = targetGroup1;
@@ -329,7 +329,7 @@ public class GameManager : MonoBehaviour
                 tutorial.SetActive(false);
                 // The road spawns lying at 90 degrees on z, facing the same yaw as the current
                 // pillar's parent. check() later rotates it down to z 0.
-                currentRoad = Instantiate(SpawnObject, currentPillar.GetComponent<PillarScript>().SpawnPos.position, Quaternion.Euler(0, currentPillar.transform.parent.transform.eulerAngles.y, 90));
+                currentRoad = Instantiate(SpawnObject, currentPillar.GetComponent<PillarScript>().SpawnPos.position, Quaternion.Euler(0, currentPillar.transform.parent.eulerAngles.y, 90));
                 length = 0;
                 roadAudio = currentRoad.GetComponent<AudioSource>();
                 roadAudio.Play();
@@ -341,7 +341,7 @@ public class GameManager : MonoBehaviour
             if (Input.GetMouseButton(0) && currentRoad != null && length < 10)
             {
                 length += Time.deltaTime * roadSpeed;
-                currentRoad.transform.transform.localScale = new Vector3(length, 1, 1);
+                currentRoad.localScale = new Vector3(length, 1, 1);
                 roadAudio.pitch += Time.deltaTime * roadPitchRatio;
             }
             #endregion
@@ -454,8 +454,8 @@ public class GameManager : MonoBehaviour
         }
 
         targetPillar.SetActive(true);
-        targetPillar.transform.FindChild("Score Canvas").transform.eulerAngles = new Vector3(0, angleDifference * 4, 0);
-        targetPillar.transform.FindChild("Collider").transform.eulerAngles = new Vector3(0, angleDifference * 4, 0);
+        targetPillar.transform.FindChild("Score Canvas").eulerAngles = new Vector3(0, angleDifference * 4, 0);
+        targetPillar.transform.FindChild("Collider").eulerAngles = new Vector3(0, angleDifference * 4, 0);
     }
 
     bool GetMovingPillar()
@@ -495,7 +495,7 @@ public class GameManager : MonoBehaviour
         int distanceStrategy = getDistanceStrategy();
         // The first layout, with no queued pillar, always steps along x. After that, x and z are a
         // 50/50 choice.
-        bool direction = randomObject.Next(0, 100) < 50 || !nextPillar ? true : false;
+        bool direction = randomObject.Next(0, 100) < 50 || !nextPillar;
         float distance = this.distance(distanceStrategy, prevDistance);
         prevDirection = direction;
         prevDistance = distance;
@@ -888,7 +888,7 @@ public class GameManager : MonoBehaviour
         nextposition.y = 2.5146f;
         player.transform.position = nextposition;
 
-        player.transform.rotation = currentPillar.transform.parent.transform.rotation;
+        player.transform.rotation = currentPillar.transform.parent.rotation;
         Gameoverui.SetActive(false);
         isGameOver = false;
         HudUI.SetActive(true);

@@ -102,7 +102,7 @@ public class PillarScript : MonoBehaviour {
             // The lowest tier reuses the Good popup, but it shows the Ok overlay.
             Good.SetActive(true);
             GoodScoretext.text = "+" + GameManager._gameManager.level.ToString() ;
-            BetweenLevelsScript.store.GameScore = BetweenLevelsScript.store.GameScore + (int)GameManager._gameManager.level;
+            BetweenLevelsScript.store.GameScore = BetweenLevelsScript.store.GameScore + GameManager._gameManager.level;
             GoodScore.SetActive(true);
             GameManager._gameManager.OverLayOk.SetActive(false);
             GameManager._gameManager.OverLayOk.SetActive(true);

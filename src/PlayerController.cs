@@ -41,7 +41,7 @@ public class PlayerController : MonoBehaviour {
         GameObject currentCar = t.GetChild(0).gameObject;
         Destroy(currentCar);
 
-        GameObject newCar = Instantiate(EconomyManager.instance.storeUsedItem, t) as GameObject;
+        GameObject newCar = Instantiate(EconomyManager.instance.storeUsedItem, t);
         // Here the Animator is read from the new model's root, whereas Start searches its
         // children.
         anim = newCar.GetComponent<Animator>();
@@ -77,7 +77,7 @@ public class PlayerController : MonoBehaviour {
             // the move.
             if (GameManager._gameManager.totalPillars > 0)
             {
-                iTween.RotateTo(gameObject, iTween.Hash("x", 0, "y", GameManager._gameManager.currentPillar.transform.parent.transform.eulerAngles.y, "z", 0, "easetype",
+                iTween.RotateTo(gameObject, iTween.Hash("x", 0, "y", GameManager._gameManager.currentPillar.transform.parent.eulerAngles.y, "z", 0, "easetype",
                 iTween.EaseType.easeInSine, "speed", 250, "oncomplete", "onRotateComplete"));
             }
             GetComponent<Rigidbody>().isKinematic = true;

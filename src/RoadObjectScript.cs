@@ -62,12 +62,11 @@ public class RoadObjectScript : MonoBehaviour {
         Vector3 pos = hit.collider.transform.parent.position;
         Vector3 center = new Vector3(pos.x, 0, pos.z);
 
-        Vector3 hit1;
+        Vector3 hitPoint;
 
-        Vector3 a = hit.point;
-        hit1 = new Vector3(a.x, 0, hit.point.z);
+        hitPoint = new Vector3(hit.point.x, 0, hit.point.z);
 
-        float distance = Vector3.Distance(center, hit1);
+        float distance = Vector3.Distance(center, hitPoint);
 
         return distance;
 

@@ -59,7 +59,7 @@ using UnityEngine.Events;
                 // bool.ToString() writes "True". The "false" default never matches, so a missing
                 // key reads as not bought.
                 item.bought = PlayerPrefs.GetString("item-" + StoreItems.IndexOf(item) + "-bought", "false") == "True";
-                item.used = PlayerPrefs.GetString("item-" + StoreItems.IndexOf(item) + "-used", "false") == "True";;
+                item.used = PlayerPrefs.GetString("item-" + StoreItems.IndexOf(item) + "-used", "false") == "True";
             }
         }
 
@@ -111,7 +111,7 @@ using UnityEngine.Events;
             foreach(StoreItem item in StoreItems)
             {
                 // Instantiate
-                GameObject el = Object.Instantiate(itemPrefab, content.transform) as GameObject;
+                GameObject el = Object.Instantiate(itemPrefab, content.transform);
                 Item _item = el.GetComponent<Item>();
                 item.el = _item;
 

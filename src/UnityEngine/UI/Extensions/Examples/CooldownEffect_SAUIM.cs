@@ -23,7 +23,7 @@ namespace UnityEngine.UI.Extensions.Examples {
         {
             // Lerp clamps to 0..1. With 1.5 s elapsed out of 3 s the cutoff is 0.5, and it stays
             // at 1 after the timeout.
-            sauim.CutOff = Mathf.Lerp(0, 1, cooldown.CooldownTimeElapsed / cooldown.CooldownTimeout); ;
+            sauim.CutOff = Mathf.Lerp(0, 1, cooldown.CooldownTimeElapsed / cooldown.CooldownTimeout);
         }
     }
 }
